@@ -144,8 +144,8 @@ public class Selectiomenu_VR : MonoBehaviour {
 					}
 					else if((hit.collider.name.Contains("Next")))
 					{
-						// The car index stays between 0 and 5 in both directions.
-						if(carSelectionScript.counter < 5)
+						// The car index stays between 0 and 4 (five cars) in both directions.
+						if(carSelectionScript.counter < 4)
 						{
 							carSelectionScript.counter += 1;
 						}

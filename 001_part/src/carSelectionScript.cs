@@ -128,8 +128,11 @@ public class carSelectionScript : MonoBehaviour {
 			PlayerPrefs.SetInt("tracks",0);
 		}
 
-		// The first car is free, so its purchase flag is forced on every launch.
+		// The first car, the first track and the first level are free, so their flags are forced
+		// on every launch.
 		PlayerPrefs.SetString("orangeCarPurchased","true");
+		PlayerPrefs.SetString("chowkPurchased","true");
+		PlayerPrefs.SetString("level1Unlocked","true");
 
 		priceText.text = "Free";
 
@@ -723,22 +726,22 @@ public class carSelectionScript : MonoBehaviour {
 
 	public void careercheckGlowofModeFtn(){
 		Debug.Log ("carcheckmode");
-		glowBarEnv[0].SetActive (true);
-		glowBarEnv[1].SetActive (false);
-		glowBarEnv[2].SetActive (false);
+		modeAnimPanel.transform.GetChild(0).transform.GetChild(0).gameObject.SetActive (true);
+		modeAnimPanel.transform.GetChild(1).transform.GetChild(0).gameObject.SetActive (false);
+		modeAnimPanel.transform.GetChild(2).transform.GetChild(0).gameObject.SetActive (false);
 	}
 
 	public void endlesscheckGlowofModeFtn(){
-		glowBarEnv[0].SetActive (false);
-		glowBarEnv[1].SetActive (true);
-		glowBarEnv[2].SetActive (false);
+		modeAnimPanel.transform.GetChild(0).transform.GetChild(0).gameObject.SetActive (false);
+		modeAnimPanel.transform.GetChild(1).transform.GetChild(0).gameObject.SetActive (true);
+		modeAnimPanel.transform.GetChild(2).transform.GetChild(0).gameObject.SetActive (false);
 	}
 
 	public void timecheckGlowofModeFtn(){
 		Debug.Log ("timecheckmode");
-		glowBarEnv[0].SetActive (false);
-		glowBarEnv[1].SetActive (false);
-		glowBarEnv[2].SetActive (true);
+		modeAnimPanel.transform.GetChild(0).transform.GetChild(0).gameObject.SetActive (false);
+		modeAnimPanel.transform.GetChild(1).transform.GetChild(0).gameObject.SetActive (false);
+		modeAnimPanel.transform.GetChild(2).transform.GetChild(0).gameObject.SetActive (true);
 	}
 
 	public void onewaySelectedFtn(){
@@ -879,11 +882,12 @@ public class carSelectionScript : MonoBehaviour {
 
 	/// <summary>
 	/// The track is read from whichever glow bar is active, so manageGlowBarEnv must have run
-	/// first. Owned tracks only get envPurchased set, and the buttons are left as they are.
+	/// first. The track becomes the item that buyFtn buys; an owned one shows play.
 	/// </summary>
 	void checkTrackPrice(){
 		lockBtn.SetActive (false);
 		if(glowBarEnv[0].activeSelf){
+			selectedObjectName = "chowk";
 			priceText.text = "Free";
 			priceText.gameObject.SetActive (false);
 
@@ -896,12 +900,16 @@ public class carSelectionScript : MonoBehaviour {
 			}
 		}
 		else if(glowBarEnv[1].activeSelf){
+			selectedObjectName = "desert";
 			priceText.text = "$10,000";
 			PlayerPrefs.SetInt("tracks",1);
 			priceText.gameObject.SetActive (false);
 
 			if(PlayerPrefs.GetString("desertPurchased").Equals("true")){
 				envPurchased = true;
+				buyBtn.SetActive (false);
+				playBtn.SetActive (true);
+				watchVideoBtn.SetActive (false);
 			}
 			else{
 				watchVideoBtn.SetActive (true);
@@ -912,12 +920,16 @@ public class carSelectionScript : MonoBehaviour {
 			}
 		}
 		else if(glowBarEnv[2].activeSelf){
+			selectedObjectName = "hill";
 			priceText.text = "$15,000";
 			PlayerPrefs.SetInt("tracks",2);
 			priceText.gameObject.SetActive (false);
 
 			if(PlayerPrefs.GetString("hillPurchased").Equals("true")){
 				envPurchased = true;
+				buyBtn.SetActive (false);
+				playBtn.SetActive (true);
+				watchVideoBtn.SetActive (false);
 			}
 			else{
 				envPurchased = false;
@@ -1261,20 +1273,18 @@ public class carSelectionScript : MonoBehaviour {
 		PlayerPrefs.SetInt("tracks",1);
 
 		priceText.gameObject.SetActive (false);
-		if (PlayerPrefs.GetString ("desertPurchased").Equals ("true")) {
-		}
 
 		manageGlowBarEnv (1);
+		checkTrackPrice ();
 	}
 
 	public void hillftn(){
 		PlayerPrefs.SetInt("tracks",2);
 
 		priceText.gameObject.SetActive (false);
-		if (PlayerPrefs.GetString("hillPurchased").Equals("true")) {
-		}
 
 		manageGlowBarEnv (2);
+		checkTrackPrice ();
 	}
 
 	/// <summary>
