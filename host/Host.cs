@@ -100,7 +100,7 @@ public static class Host
 		Frame();
 	}
 
-	/// <summary>Groups of finger positions split by ';', one group a frame; the fingers lift in the frame after the last.</summary>
+	/// <summary>Groups of finger positions split by ';', one group a frame; the fingers lift in the frame after the last, and the next has none.</summary>
 	static void Touches(string text)
 	{
 		var groups = text.Split(';').Select(g => g.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Point2).ToArray()).Where(g => g.Length > 0).ToList();
@@ -118,6 +118,7 @@ public static class Host
 			Frame();
 			last = group ?? last;
 		}
+		Frame();
 	}
 
 	/// <summary>Turns the active camera to face the object, as a head turns in the headset.</summary>

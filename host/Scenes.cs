@@ -153,10 +153,9 @@ public static class Scenes
 		sel.carImage = Anim(Add<Image>("carImage"));
 		sel.specs = Anim(Add<Image>("specs"));
 		sel.bgCareer = Anim(Obj("bgCareer")).transform;
-		sel.playBtn = Gaze(Obj("play"));
-		sel.buyBtn = Gaze(Obj("buy", null, false));
-		sel.nextBtn = Gaze(Obj("Next"));
-		sel.previousBtn = Gaze(Obj("previous"));
+		// The car shop's gaze targets stand beside its buttons (playBtn, buyBtn, nextBtn, previousBtn).
+		sel.carShopPanel = Obj("carShopPanel");
+		foreach (var target in new[] { "play", "buy", "Next", "previous" }) Gaze(Obj(target, sel.carShopPanel.transform));
 
 		sel.gameModePanel = Obj("gameModePanel", null, false);
 		sel.modeAnimPanel = Anim(Obj("modeAnimPanel", sel.gameModePanel.transform));
@@ -302,7 +301,6 @@ public static class Scenes
 
 		var map = Add<Camera>("mapCamera");
 		map.transform.position = new Vector3(0, 50, 0);
-		map.transform.eulerAngles = new Vector3(90, 0, 0);
 		map.gameObject.AddComponent<TouchCamera>();
 
 		if (level7)
@@ -318,7 +316,7 @@ public static class Scenes
 			intro.barrier = Obj("barrier", null, false);
 			Fill(intro);
 			var wall = Obj("barrierWall");
-			wall.transform.position = new Vector3(0, 0, 80);
+			wall.transform.position = new Vector3(0, 0, 60);
 			wall.AddComponent<Collider>().size = new Vector3(20, 5, 1);
 		}
 	}
