@@ -887,7 +887,6 @@ public class carSelectionScript : MonoBehaviour {
 	void checkTrackPrice(){
 		lockBtn.SetActive (false);
 		if(glowBarEnv[0].activeSelf){
-			selectedObjectName = "chowk";
 			priceText.text = "Free";
 			priceText.gameObject.SetActive (false);
 
