@@ -32,7 +32,6 @@ namespace UnityEngine
 
 		public static IReadOnlyList<GameObject> sceneObjects => objects;
 		public static int sceneCount => scenes.Count;
-		public static string SceneName(int index) => scenes[index].name;
 		public static void AddScene(string name, Action build) => scenes.Add((name, build));
 		public static int SceneIndex(string name) => scenes.FindIndex(s => s.name == name);
 
@@ -44,7 +43,7 @@ namespace UnityEngine
 			objects.Clear(); scenes.Clear(); invokes.Clear(); routines.Clear(); loads.Clear(); errors.Clear();
 			Physics.contacts.Clear();
 			clock = 0; frameCount = 0; pendingScene = -1; quitRequested = false;
-			Time.timeScale = 1; Time.time = Time.timeSinceLevelLoad = Time.deltaTime = 0;
+			Time.timeScale = 1; Time.timeSinceLevelLoad = Time.deltaTime = 0;
 			Application.loadedLevel = -1; Application.loadedLevelName = null;
 			AudioListener.volume = 1;
 			Input.SetNextFrame(null, null, null); Input.EndFrame();
@@ -89,7 +88,6 @@ namespace UnityEngine
 			frameCount++;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			clock += Time.deltaTime;
-			Time.time = (float)clock;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			foreach (var b in Live(false)) if (!b.awoken) { b.awoken = true; Call(b, "Awake", null); }
 			foreach (var b in Live()) if (!b.enableSent) { b.enableSent = true; Call(b, "OnEnable", null); }
@@ -189,7 +187,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float timeScale = 1;
 	}

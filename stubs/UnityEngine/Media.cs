@@ -44,12 +44,10 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		/// <summary>The clip of the last PlayOneShot.</summary>
 		public AudioClip lastOneShot { get; private set; }
 		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
 		public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 	}

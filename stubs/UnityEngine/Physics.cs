@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse }
+	public enum ForceMode { Force }
 	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
 
 	/// <summary>A box of <see cref="size"/> centred on its transform.</summary>
@@ -43,7 +43,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
 		public Transform transform => collider.transform;
 	}
 
@@ -107,7 +106,7 @@ namespace UnityEngine
 				if (near <= far && near <= best)
 				{
 					best = near;
-					hit = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+					hit = new RaycastHit { collider = c, point = origin + d * near };
 				}
 			}
 			return hit.collider != null;
