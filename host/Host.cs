@@ -65,6 +65,7 @@ public static class Host
 			}
 		}
 		catch (HostError e) { Console.WriteLine("error: " + e.Message); }
+		catch (Exception e) { Console.WriteLine($"error: {e.GetType().Name}: {e.Message}"); }
 	}
 
 	static string Arg(List<string> words, int index) => index < words.Count ? words[index] : throw new HostError($"'{words[0]}' needs more words");
@@ -138,7 +139,7 @@ public static class Host
 		foreach (var d in GUI.drawn) Console.WriteLine("  gui: " + d);
 	}
 
-	public static string Describe(GameObject o)
+	static string Describe(GameObject o)
 	{
 		var parts = new List<string>();
 		var scripts = o.GetComponents<MonoBehaviour>().Where(b => b.GetType().Assembly != typeof(Engine).Assembly).Select(b => b.GetType().Name).ToList();
