@@ -112,7 +112,7 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		internal static void ActiveChanged(GameObject go, bool nowActive)
+		internal static void ActiveChanged(GameObject go)
 		{
 			foreach (var o in objects.Where(o => o == go || IsChildOf(o.transform, go.transform)).ToList())
 				foreach (var b in o.behaviours.ToList()) EnabledChanged(b);

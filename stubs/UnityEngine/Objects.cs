@@ -54,7 +54,7 @@ namespace UnityEngine
 			if (value == activeFlag) return;
 			bool was = activeInHierarchy;
 			activeFlag = value;
-			if (was != activeInHierarchy) Engine.ActiveChanged(this, value);
+			if (was != activeInHierarchy) Engine.ActiveChanged(this);
 		}
 
 		public void SendMessage(string methodName, object value = null)
