@@ -46,7 +46,7 @@ namespace UnityEngine
 			Time.timeScale = 1; Time.timeSinceLevelLoad = Time.deltaTime = 0;
 			Application.loadedLevel = -1; Application.loadedLevelName = null;
 			AudioListener.volume = 1;
-			Input.SetNextFrame(null, null, null); Input.EndFrame();
+			Input.EndFrame();
 			PlayerPrefs.DeleteAll(); PlayerPrefs.path = null;
 			EventSystems.EventSystem.current = null;
 			GUI.drawn.Clear();
@@ -54,9 +54,12 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) => objects.Add(go);
 
+		/// <summary>The object and everything below it.</summary>
+		static List<GameObject> Subtree(GameObject go) => objects.Where(o => o == go || IsChildOf(o.transform, go.transform)).ToList();
+
 		internal static void Destroy(GameObject go)
 		{
-			foreach (var o in objects.Where(o => o == go || IsChildOf(o.transform, go.transform)).ToList())
+			foreach (var o in Subtree(go))
 			{
 				o.destroyed = true;
 				objects.Remove(o);
@@ -78,9 +81,9 @@ namespace UnityEngine
 		internal static void RequestLoad(int index) => pendingScene = index;
 
 		static IEnumerable<MonoBehaviour> Live(bool enabledOnly = true) =>
-			objects.ToList().SelectMany(o => o.behaviours.ToList()).Where(b => !b.gameObject.destroyed && b.gameObject.activeInHierarchy && (!enabledOnly || b.enabled));
+			objects.ToList().SelectMany(o => o.behaviours.ToList()).Where(b => b.gameObject.activeInHierarchy && (!enabledOnly || b.enabled));
 
-		static void Each(string message, bool enabledOnly = true) { foreach (var b in Live(enabledOnly)) Call(b, message, null); }
+		static void Each(string message) { foreach (var b in Live()) Call(b, message, null); }
 
 		/// <summary>One frame of 1/60 s, in Unity's order of messages.</summary>
 		public static void Step()
@@ -114,7 +117,7 @@ namespace UnityEngine
 
 		internal static void ActiveChanged(GameObject go)
 		{
-			foreach (var o in objects.Where(o => o == go || IsChildOf(o.transform, go.transform)).ToList())
+			foreach (var o in Subtree(go))
 				foreach (var b in o.behaviours.ToList()) EnabledChanged(b);
 		}
 
@@ -177,7 +180,7 @@ namespace UnityEngine
 			foreach (var r in routines.ToList())
 			{
 				if (!routines.Contains(r)) continue;
-				if (r.owner.gameObject.destroyed || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); continue; }
+				if (!r.owner.gameObject.activeInHierarchy) { routines.Remove(r); continue; }
 				if (frameCount < r.minFrame || clock < r.resumeAt || (r.op != null && !r.op.isDone)) continue;
 				if (!Advance(r)) routines.Remove(r);
 			}
