@@ -51,6 +51,7 @@ public class GUIControl : MonoBehaviour {
 	}
 	void Update () {
 	if (Input.GetKeyDown(KeyCode.Escape)&&translate.startGame) {
+			Time.timeScale = 1;
 			Application.LoadLevel(0);
 		}
 			if (loadingbar) {
@@ -213,8 +214,6 @@ public class GUIControl : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash")+scoreScript.score);
 		PlayerPrefs.Save();
-
-		Application.LoadLevel(Application.loadedLevel);
 
 		// The counter has already advanced here, so levels 7 and 8 load "scene 1".
 		if(PlayerPrefs.GetInt("levels")<7){

@@ -285,7 +285,7 @@ public class carSelectionScript : MonoBehaviour {
 	void LoadScene(){
 		if(PlayerPrefs.GetString("Mode").Equals("Levels"))
 		{
-			// Career mode shows no loading bar.
+			loadingBarCareerPanel.SetActive (true);
 		}
 		else{
 			loadingBarPanel.SetActive (true);

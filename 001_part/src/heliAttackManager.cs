@@ -6,8 +6,9 @@ public class heliAttackManager : MonoBehaviour {
 	public AudioClip hitSound;
 	// Use this for initialization
 	void Start () {
-		// A health pref of 2 gives 0.125 per hit, so eight hits empty the bar.
-		healthPerHit = 0.25f/PlayerPrefs.GetFloat("health");
+		// A health pref of 2, the value until one is saved, gives 0.125 per hit, so eight hits
+		// empty the bar.
+		healthPerHit = 0.25f/PlayerPrefs.GetFloat("health", 2);
 		print (healthPerHit);
 	
 	}
