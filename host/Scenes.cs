@@ -216,6 +216,7 @@ public static class Scenes
 		gui.gameOverPanel = Obj("gameOverPanel", null, false);
 		gui.revivePanel = Obj("revivePanel", gui.gameOverPanel.transform);
 		gui.reviveKeys = Add<Text>("reviveKeys", gui.revivePanel.transform);
+		Obj("reviveBtn", gui.revivePanel.transform);
 		Fill(gui);
 		Hide(gui.PausePanel, gui.levelClearPanel, gui.statsPanel, gui.level1LevelCLear, gui.level3LevelCLear, gui.rewardGameObject.gameObject);
 
@@ -237,11 +238,14 @@ public static class Scenes
 		hits.playerCarScript = drive;
 		Fill(hits);
 
-		var start = Obj("start");
-		start.transform.position = new Vector3(0, 0, level7 ? 30 : 0);
-		var line = start.AddComponent<Collider>();
-		line.isTrigger = true;
-		line.size = new Vector3(20, 5, 1);
+		foreach (var name in new[] { "start", "finish" })
+		{
+			var line = Obj(name);
+			line.transform.position = new Vector3(0, 0, (level7 ? 30 : 0) + (name == "finish" ? 1000 : 0));
+			var box = line.AddComponent<Collider>();
+			box.isTrigger = true;
+			box.size = new Vector3(20, 5, 1);
+		}
 
 		foreach (var z in new[] { 150, 300 })
 		{
@@ -261,6 +265,7 @@ public static class Scenes
 		var pilot = heli.AddComponent<heliControlScript>();
 		pilot.player = car.transform;
 		pilot.playerScript = drive;
+		drive.heli = pilot;
 		WeaponLauncher Launcher(string name, float x)
 		{
 			var launcher = Add<WeaponLauncher>(name, heli.transform);

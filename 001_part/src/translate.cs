@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The player's car. The race starts when the car enters the start line; from then on it drives
-/// forward at speed_now while the game is in play.
+/// forward at speed_now while the game is in play, and the run scores its whole metres. The finish
+/// line clears the level.
 /// </summary>
 public class translate : MonoBehaviour {
 
@@ -18,6 +19,7 @@ public class translate : MonoBehaviour {
 	public float UpdatedxPosition;
 	public Image healthbar;
 	public GUIControl guiControl;
+	public heliControlScript heli;
 	public AnimationClip rightTurn, leftTurn;
 
 	void Start () {
@@ -31,6 +33,7 @@ public class translate : MonoBehaviour {
 		{
 			transform.Translate(Vector3.forward * speed_now * Time.deltaTime);
 			scoreScript.distanceCovered += speed_now * Time.deltaTime;
+			scoreScript.score = (int)scoreScript.distanceCovered;
 		}
 	}
 
@@ -39,6 +42,10 @@ public class translate : MonoBehaviour {
 		if(col.name.Contains("start"))
 		{
 			startGame = true;
+		}
+		else if(col.name.Contains("finish") && !levelClear)
+		{
+			guiControl.levelClearFtn();
 		}
 	}
 
@@ -57,6 +64,23 @@ public class translate : MonoBehaviour {
 		{
 			guiControl.gameOverFtn();
 		}
+	}
+
+	/// <summary>
+	/// The revive panel's button: spends one life and goes on with the race where it stopped.
+	/// </summary>
+	public void reviveCarFtn(){
+		PlayerPrefs.SetInt("Life", PlayerPrefs.GetInt("Life") - 1);
+		PlayerPrefs.Save();
+		isDead = false;
+		healthbar.fillAmount = 1;
+		guiControl.gameOverPanel.SetActive(false);
+		guiControl.gamePlayPanel.SetActive(true);
+		guiControl.maincamera.SetActive(true);
+		guiControl.UICamera.SetActive(false);
+		Time.timeScale = 1;
+		AudioListener.volume = 1;
+		heli.revive();
 	}
 
 	public void rightSideAnimate(){
