@@ -71,6 +71,8 @@ public static class Scenes
 		var menu = Add<MainMenuScript>("MainMenu");
 		menu.gameObject.AddComponent<AudioSource>();
 		menu.maincamera = Anim(Add<Camera>("Main Camera"), Clip("cameraFlyby", 20)).transform;
+		// The camera's default clip plays automatically, as the engine does.
+		menu.maincamera.animation.Play();
 		menu.hideCars = Add<policeCarMenu>("policeCars");
 		menu.hideCars.cars = new[] { Obj("policeCar1"), Obj("policeCar2") };
 		menu.soundManager = Add<menuSoundManager>("menuSounds");
@@ -166,8 +168,10 @@ public static class Scenes
 
 		sel.levelSelectionPanel = Obj("levelSelectionPanel", null, false);
 		sel.glowBarCareer = Enumerable.Range(1, 8).Select(i => Obj("glow", Obj("level" + i, sel.levelSelectionPanel.transform).transform, false)).ToArray();
+		Gaze(Obj("playbtnlevel", sel.levelSelectionPanel.transform));
 
 		sel.envSelectionPanel = Obj("envSelectionPanel", null, false);
+		Gaze(Obj("playbtn", sel.envSelectionPanel.transform));
 		sel.envTracks = Anim(Obj("envTracks", sel.envSelectionPanel.transform)).transform;
 		sel.glowBarEnv = new[] { "chowk", "desert", "hill" }.Select(track =>
 		{

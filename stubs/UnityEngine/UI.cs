@@ -23,10 +23,11 @@ namespace UnityEngine.UI
 		float current;
 		/// <summary>The listeners the scene wires to the slider, called when its value changes.</summary>
 		public Action<float> onValueChanged;
+		/// <summary>Kept between the slider's ends, 0 and 1.</summary>
 		public float value
 		{
 			get => current;
-			set { if (current == value) return; current = value; onValueChanged?.Invoke(value); }
+			set { value = Mathf.Clamp01(value); if (current == value) return; current = value; onValueChanged?.Invoke(value); }
 		}
 	}
 }
