@@ -37,6 +37,9 @@ public class MainMenuTests : GameTest
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("musicValue"));
 		Assert.Equal(0.5f, Find("bgMusic").audio.volume);
 		Assert.Equal("50%", Text("musicText"));
+		Run("set musicSlider 1.5");
+		Assert.Equal("100%", Text("musicText"));
+		Assert.Equal(1, PlayerPrefs.GetFloat("musicValue"));
 	}
 
 	[Fact]
@@ -103,6 +106,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void SpinPanelHidesMenuCarsStopsCameraAndRestoresOnClose()
 	{
+		Assert.Equal("cameraFlyby", Plays("Main Camera"));
 		Run("press spinBtn spinPanelFtn");
 		Assert.True(Shown("spinPanel"));
 		Assert.False(Shown("playPanel"));

@@ -12,7 +12,6 @@ public class RaceTests : GameTest
 		PlayerPrefs.SetInt("levels", level);
 		PlayerPrefs.SetInt("Life", life);
 		PlayerPrefs.SetString("Mode", mode);
-		PlayerPrefs.SetFloat("health", 2);
 		Load(scene);
 	}
 
@@ -62,11 +61,10 @@ public class RaceTests : GameTest
 		Assert.Equal(z, Find("playerCar").transform.position.z);
 		scoreScript.distanceCovered = 2500;
 		scoreScript.noOfCollisions = 4;
-		scoreScript.score = 700;
 		Run("press PausePanel OpenstatPanel");
 		Assert.Equal("2.5 Km", Text("distanceCovered"));
 		Assert.Equal("4", Text("collisions"));
-		Assert.Equal("$700", Text("cash"));
+		Assert.Equal("$30", Text("cash"));
 		Run("press PausePanel resumeFtn", "wait 0.5");
 		Assert.False(Shown("PausePanel") || Shown("statsPanel"));
 		Assert.Equal(1, AudioListener.volume);
@@ -100,7 +98,7 @@ public class RaceTests : GameTest
 	[Fact]
 	public void RocketHitsLowerHealthSlowTheCarAndCrashAtZero()
 	{
-		Race();
+		Race("scene 1", level: 8);
 		Hit("rocket");
 		Assert.Equal(0.875f, Health, 3);
 		Assert.Equal(25, Car.speed_now);
@@ -130,14 +128,17 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void LevelClearUnlocksTheNextLevelAndFreezesAfterThePanel()
+	public void DrivingToTheFinishUnlocksTheNextLevelAndFreezesAfterThePanel()
 	{
 		Race(level: 3);
 		scoreScript.reward = 1000;
-		Run("press gamePlayPanel levelClearFtn");
+		Run("wait 33");
+		Assert.False(translate.levelClear);
+		Run("wait 0.3");
 		Assert.Equal("true", PlayerPrefs.GetString("level4Unlocked"));
 		Assert.True(translate.levelClear);
-		Run("wait 2.05");
+		Assert.False(Shown("levelClearPanel"));
+		Run("wait 2");
 		Assert.Equal("LevelClear", translate.gameMode);
 		Assert.True(Shown("levelClearPanel") && Shown("level1LevelCLear") && Shown("rewardGameObject"));
 		Assert.Equal(1, Time.timeScale);
@@ -149,7 +150,7 @@ public class RaceTests : GameTest
 	public void LevelClearOutsideCareerUnlocksNothingAndLevelEightShowsItsPanel()
 	{
 		Race(level: 7, mode: "endless");
-		Run("press gamePlayPanel levelClearFtn", "wait 2.1");
+		Run("wait 35.5");
 		Assert.Equal("", PlayerPrefs.GetString("level8Unlocked"));
 		Assert.True(Shown("level1LevelCLear") && !Shown("rewardGameObject"));
 		Race(level: 8);
@@ -164,38 +165,44 @@ public class RaceTests : GameTest
 		PlayerPrefs.SetInt("cash", 100);
 		scoreScript.score = 50;
 		var gui = Script<GUIControl>();
-		Run("press gamePlayPanel nextFtn");
-		Assert.True(gui.nextLevelPanel.activeSelf);
+		Run("press gamePlayPanel nextFtn", "wait 0.1");
+		Assert.True(gui.nextLevelPanel.activeInHierarchy);
 		Assert.Equal("levelName6", gui.levelNameBG.sprite.name);
 		Assert.Equal("levelDescription6", gui.levelDescriptionBG.sprite.name);
+		Assert.InRange(gui.loadingBarFG.fillAmount, 0.1f, 0.99f);
 		Assert.Equal(7, PlayerPrefs.GetInt("levels"));
 		Assert.Equal(150, PlayerPrefs.GetInt("cash"));
 		Run("wait 0.5");
 		Assert.Equal("scene 1", Application.loadedLevelName);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output.ToString(), "banner").Count);
 	}
 
 	[Fact]
 	public void RestartAndMenuAddTheScoreToCash()
 	{
 		Race();
-		scoreScript.score = 40;
+		Run("wait 17");
+		int metres = (int)scoreScript.distanceCovered;
+		Assert.InRange(metres, 500, 520);
 		Run("press gamePlayPanel restartFtn");
-		Assert.Equal(40, PlayerPrefs.GetInt("cash"));
+		Assert.Equal(metres, PlayerPrefs.GetInt("cash"));
 		Assert.Equal("scene", Application.loadedLevelName);
-		scoreScript.score = 60;
+		Run("wait 2");
 		Run("press gamePlayPanel menuFtn");
-		Assert.Equal(100, PlayerPrefs.GetInt("cash"));
+		Assert.Equal(metres + 60, PlayerPrefs.GetInt("cash"));
 		Assert.Equal("SelectionScene 2", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void EscapeLeavesToSceneZeroOnlyOnceStarted()
+	public void EscapeLeavesToSceneZeroOnlyOnceStartedAndUnfrozen()
 	{
 		Race("scene 1", level: 7);
 		Run("key Escape");
 		Assert.Equal("scene 1", Application.loadedLevelName);
-		Run("wait 3", "key Escape");
+		Run("wait 3", "press gamePlayPanel Paused", "key Escape");
 		Assert.Equal("splash", Application.loadedLevelName);
+		Run("wait 4.1");
+		Assert.Equal("menu", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -208,7 +215,8 @@ public class RaceTests : GameTest
 	[Fact]
 	public void LevelEightHelicopterFollowsMatchesSpeedFiresAndDropsBackOnRevive()
 	{
-		Race("scene 1", level: 8);
+		PlayerPrefs.SetFloat("health", 1);
+		Race("scene 1", level: 8, life: 2);
 		Run("wait 6.1");
 		Assert.True(Shown("heliPoliceCar"));
 		Assert.True(Find("helicopter").audio.isPlaying);
@@ -219,13 +227,19 @@ public class RaceTests : GameTest
 		Assert.True(Find("helicopter").transform.position.z > Find("playerCar").transform.position.z + 50);
 		Assert.Equal(Car.speed_now, heli.speed);
 		Assert.Contains(Engine.sceneObjects, o => o.name == "Bullet");
-		Assert.True(Health < 1);
-		float z = Find("helicopter").transform.position.z;
-		Run("press helicopter revive");
+		Run("wait 4");
+		Assert.True(Car.isDead);
+		Assert.Equal("2x", Text("reviveKeys"));
+		float z = Find("helicopter").transform.position.z, car = Find("playerCar").transform.position.z;
+		Run("press reviveBtn reviveCarFtn");
+		Assert.Equal(1, PlayerPrefs.GetInt("Life"));
 		Assert.False(heli.followPlayer);
 		Assert.Equal(z - 50, Find("helicopter").transform.position.z, 0);
+		Assert.True(!Car.isDead && Health == 1 && Shown("gamePlayPanel") && !Shown("gameOverPanel") && Shown("Main Camera"));
+		Assert.Equal(1, Time.timeScale);
 		Run("wait 5.1");
 		Assert.True(heli.followPlayer);
+		Assert.True(Find("playerCar").transform.position.z > car + 40);
 	}
 
 	[Fact]

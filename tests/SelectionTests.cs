@@ -142,7 +142,10 @@ public class SelectionTests : GameTest
 	{
 		Load("SelectionScene 2");
 		ToTracks("career", "Career");
-		Run("press playBtn playBtnFtn", "wait 0.5");
+		Run("press playBtn playBtnFtn", "wait 0.2");
+		Assert.True(Shown("loadingBarCareerPanel") && !Shown("loadingBarPanel"));
+		Assert.InRange(Find("loadingBarCareer").GetComponent<Image>().fillAmount, 0.1f, 0.99f);
+		Run("wait 0.3");
 		Assert.Equal("scene", Application.loadedLevelName);
 		PlayerPrefs.SetInt("levels", 7);
 		PlayerPrefs.SetString("level7Unlocked", "true");
@@ -299,5 +302,16 @@ public class SelectionTests : GameTest
 		Assert.True(Shown("gameModePanel"));
 		Run("key Escape");
 		Assert.Equal("splash", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void GazePlayOnTheTrackScreenLoadsTheRace()
+	{
+		Load("SelectionScene 2");
+		ToTracks("endless", "endless");
+		Run("look playbtn", "wait 3");
+		Assert.Equal("SelectionScene 2", Application.loadedLevelName);
+		Run("wait 1");
+		Assert.Equal("scene", Application.loadedLevelName);
 	}
 }

@@ -43,7 +43,7 @@ public class translate : MonoBehaviour {
 		{
 			startGame = true;
 		}
-		else if(col.name.Contains("finish") && !levelClear)
+		else if(col.name.Contains("finish"))
 		{
 			guiControl.levelClearFtn();
 		}
