@@ -242,10 +242,10 @@ public static class Scenes
 		hits.playerCarScript = drive;
 		Fill(hits);
 
-		foreach (var name in new[] { "start", "finish" })
+		foreach (var (name, z) in new[] { ("start", 0), ("finish", 1000) })
 		{
 			var line = Obj(name);
-			line.transform.position = new Vector3(0, 0, (level7 ? 30 : 0) + (name == "finish" ? 1000 : 0));
+			line.transform.position = new Vector3(0, 0, (level7 ? 30 : 0) + z);
 			var box = line.AddComponent<Collider>();
 			box.isTrigger = true;
 			box.size = new Vector3(20, 5, 1);
