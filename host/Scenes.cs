@@ -161,6 +161,7 @@ public static class Scenes
 
 		sel.gameModePanel = Obj("gameModePanel", null, false);
 		sel.modeAnimPanel = Anim(Obj("modeAnimPanel", sel.gameModePanel.transform));
+		Gaze(Obj("playbtn", sel.gameModePanel.transform));
 		foreach (var mode in new[] { "career", "endless", "time trail" }) WithGlow(Obj(mode, sel.modeAnimPanel.transform));
 		sel.oneWayPanel = Anim(Obj("oneWayPanel", null, false));
 		WithGlow(Obj("One Way", sel.oneWayPanel.transform));
@@ -171,7 +172,7 @@ public static class Scenes
 		Gaze(Obj("playbtnlevel", sel.levelSelectionPanel.transform));
 
 		sel.envSelectionPanel = Obj("envSelectionPanel", null, false);
-		Gaze(Obj("playbtn", sel.envSelectionPanel.transform));
+		Gaze(Obj("play", sel.envSelectionPanel.transform));
 		sel.envTracks = Anim(Obj("envTracks", sel.envSelectionPanel.transform)).transform;
 		sel.glowBarEnv = new[] { "chowk", "desert", "hill" }.Select(track =>
 		{

@@ -76,7 +76,7 @@ public class SelectionTests : GameTest
 	}
 
 	[Fact]
-	public void GazeCountsDownInBothEyesAndLookingAwayCancels()
+	public void GazeCountsDownInBothEyesAndLookingAwayOrToAnotherButtonCancels()
 	{
 		Load("SelectionScene 2");
 		Run("look Next", "wait 1");
@@ -84,6 +84,10 @@ public class SelectionTests : GameTest
 		Run("look orangeCar", "wait 3");
 		Assert.Equal(0, carSelectionScript.counter);
 		Assert.DoesNotContain(GUI.drawn, d => d.StartsWith("label"));
+		Run("look previous", "wait 2", "look Next", "wait 1.1");
+		Assert.Equal(0, carSelectionScript.counter);
+		Run("wait 2");
+		Assert.Equal(1, carSelectionScript.counter);
 	}
 
 	[Fact]
@@ -305,11 +309,12 @@ public class SelectionTests : GameTest
 	}
 
 	[Fact]
-	public void GazePlayOnTheTrackScreenLoadsTheRace()
+	public void GazePlayAfterTheModeThenPlayOnTheTrackLoadsTheRace()
 	{
 		Load("SelectionScene 2");
-		ToTracks("endless", "endless");
-		Run("look playbtn", "wait 3");
+		Run("look play", "wait 4.1", "look endless", "wait 3.1", "look playbtn", "wait 3.1");
+		Assert.True(Shown("envSelectionPanel") && !Shown("gameModePanel") && !Shown("oneWayPanel"));
+		Run("look play", "wait 3");
 		Assert.Equal("SelectionScene 2", Application.loadedLevelName);
 		Run("wait 1");
 		Assert.Equal("scene", Application.loadedLevelName);

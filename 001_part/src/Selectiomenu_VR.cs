@@ -8,6 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Selectiomenu_VR : MonoBehaviour {
 	float time;
+	Collider gazed;
 	
 	public GameObject menuUI,gamemodepanel,Envo,Grage;
 	
@@ -47,8 +48,13 @@ public class Selectiomenu_VR : MonoBehaviour {
 		
 		if (Physics.Raycast(forward,transform.forward,out hit,10.0f)) {
             Debug.DrawLine(forward, hit.point, Color.green);
-			// Buttons are matched by substring with Contains, and the first match wins. A new name
-			// must not contain the text of any entry tested before it.
+			// Turning to another collider cancels the countdown, so each button needs its own 3 seconds.
+			if(hit.collider!=gazed){
+				time=0;
+				gazed=hit.collider;
+			}
+			// Buttons are matched by substring with Contains, and the first match wins; the presses of
+			// "play" and "playbtn" leave out the longer names that hold their text.
 			if(menuUI.active==true)
 			{
 				if((hit.collider.name.Contains("play")))
@@ -134,7 +140,7 @@ public class Selectiomenu_VR : MonoBehaviour {
 				if(time<Time.timeSinceLevelLoad && time!=0)
 				{
 					
-					if((hit.collider.name.Contains("play")))
+					if((hit.collider.name.Contains("play")) && !hit.collider.name.Contains("playbtn"))
 					{
 						AudioSource.PlayClipAtPoint(playClickSound, transform.position);
 						time=0;
@@ -173,7 +179,7 @@ public class Selectiomenu_VR : MonoBehaviour {
 						
 						time=0;
 					}
-					else if((hit.collider.name.Contains("playbtn")))
+					else if((hit.collider.name.Contains("playbtn")) && !hit.collider.name.Contains("playbtnlevel"))
 					{
 						AudioSource.PlayClipAtPoint(playClickSound, transform.position);
 						Selectionmenu.playAfterModeFtn();
