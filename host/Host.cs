@@ -101,23 +101,27 @@ public static class Host
 		Frame();
 	}
 
-	/// <summary>Groups of finger positions split by ';', one group a frame; the fingers lift in the frame after the last, and the next has none.</summary>
+	/// <summary>Groups of finger positions split by ';', one group a frame, the n-th position for finger n; a finger given
+	/// as '-' (or left out at the end) is up, lifting in that frame if it was down, and the rest lift in the frame after the last.</summary>
 	static void Touches(string text)
 	{
-		var groups = text.Split(';').Select(g => g.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Point2).ToArray()).Where(g => g.Length > 0).ToList();
+		var groups = text.Split(';').Select(g => g.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p == "-" ? (Vector2?)null : Point2(p)).ToArray()).Where(g => g.Length > 0).ToList();
 		if (groups.Count == 0) throw new HostError("touch needs X,Y positions");
-		var last = new Vector2[0];
-		foreach (var group in groups.Append(null))
+		var last = new Vector2?[0];
+		foreach (var group in groups.Append(new Vector2?[0]))
 		{
-			var frame = (group ?? last).Select((p, i) => new Touch
-			{
-				fingerId = i,
-				position = p,
-				phase = group == null ? TouchPhase.Ended : i >= last.Length ? TouchPhase.Began : (p - last[i]).magnitude > 0 ? TouchPhase.Moved : TouchPhase.Stationary,
-			}).ToArray();
+			var frame = Enumerable.Range(0, Math.Max(group.Length, last.Length))
+				.Select(i => (finger: i, now: i < group.Length ? group[i] : null, before: i < last.Length ? last[i] : null))
+				.Where(f => f.now != null || f.before != null)
+				.Select(f => new Touch
+				{
+					fingerId = f.finger,
+					position = f.now ?? f.before.Value,
+					phase = f.now == null ? TouchPhase.Ended : f.before == null ? TouchPhase.Began : (f.now.Value - f.before.Value).magnitude > 0 ? TouchPhase.Moved : TouchPhase.Stationary,
+				}).ToArray();
 			Input.SetNextFrame(null, null, frame);
 			Frame();
-			last = group ?? last;
+			last = group;
 		}
 		Frame();
 	}

@@ -239,6 +239,8 @@ public class MainMenuTests : GameTest
 		Assert.Equal("LedgeToCenter", Plays("KnockOut"));
 		Run("touch 600,300 ; 580,100");
 		Assert.Equal(1, cards.AnimCounter);
+		Run("touch 600,300 ; 500,300 ; 500,300 700,300 ; - 700,300 ; - 700,300", "touch 600,300 ; 500,300");
+		Assert.Equal(3, cards.AnimCounter);
 		Run("key LeftArrow", "key LeftArrow", "key LeftArrow");
 		Assert.Equal(3, cards.AnimCounter);
 		Assert.True(Shown("comSoonText"));

@@ -32,8 +32,8 @@ public class Swaping : MonoBehaviour
 	public static Swaping instance;
 	
 	/// <summary>
-	/// Index into Input.touches of the finger being tracked, or -1 when no finger is tracked; only
-	/// one finger drives a swipe at a time.
+	/// fingerId of the finger being tracked, or -1 when no finger is tracked; only one finger drives
+	/// a swipe at a time.
 	/// </summary>
 	int swipeIndex = -1;
 	/// <summary>
@@ -85,6 +85,8 @@ public class Swaping : MonoBehaviour
 		KnockOut.GetComponent<Animation>().Play("LoutToEgde",PlayMode.StopAll);
 		TimeTrial.GetComponent<Animation>().Play("LoutToEgde",PlayMode.StopAll);
 		CareeMode.GetComponent<Animation>().Play("LoutToEgde",PlayMode.StopAll);
+		comSoonText.SetActive(false);
+		playBtn.SetActive(true);
 		AnimCounter = 0;
 	}
 
@@ -108,7 +110,7 @@ public class Swaping : MonoBehaviour
 			case TouchPhase.Began:
 				if(swipeIndex == -1)
 				{
-					swipeIndex = i;
+					swipeIndex = touch.fingerId;
 					startPos = touch.position;
 				}
 				break;
@@ -117,14 +119,14 @@ public class Swaping : MonoBehaviour
 			case TouchPhase.Canceled:
 				// Stops tracking only when the tracked finger lifts; other fingers ending do not
 				// change it.
-				if(i == swipeIndex)
+				if(touch.fingerId == swipeIndex)
 					swipeIndex = -1;
 				break;
 				
 			case TouchPhase.Moved:
 				
 				// Movement from fingers that are not tracked is ignored.
-				if(i != swipeIndex)
+				if(touch.fingerId != swipeIndex)
 					break;
 				
 				Vector2 swipeDelta = touch.position - startPos;
