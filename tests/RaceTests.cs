@@ -301,6 +301,7 @@ public class RaceTests : GameTest
 		Assert.InRange(image.color.a, 0.9f, 0.93f);
 		Run("wait 4");
 		float alpha = image.color.a;
+		Assert.InRange(alpha, 0, 0.15f);
 		Run("wait 1");
 		Assert.True(image.color.a < alpha);
 		Run("wait 3");

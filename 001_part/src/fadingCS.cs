@@ -25,14 +25,14 @@ public class fadingCS : MonoBehaviour {
 		if(fadeOUT) {
 			fadingIMG.enabled = true;
 			tempColor = fadingIMG.color;
-			tempColor.a += 0.015f;
+			tempColor.a = Mathf.Clamp01(tempColor.a + 0.015f);
 			fadingIMG.color = tempColor;
 		
 		}
 		if(fadeIN) {
 						fadingIMG.enabled = true;
 			    		tempColor = fadingIMG.color;
-						tempColor.a -=  0.015f;
+						tempColor.a = Mathf.Clamp01(tempColor.a - 0.015f);
 						fadingIMG.color = tempColor;							
 				} 
 	}
