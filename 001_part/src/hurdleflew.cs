@@ -19,8 +19,8 @@ public class hurdleflew : MonoBehaviour {
 		{
 			// Freeing every constraint lets the obstacle spin and fly up and forward.
 			transform.rigidbody.constraints = RigidbodyConstraints.None;
-			transform.rigidbody.velocity = new Vector3(0,yForce,20);
-			transform.rigidbody.AddForce(new Vector3(0,yForce,20),ForceMode.Force);
+			transform.rigidbody.velocity = new Vector3(0,yForce,zForce);
+			transform.rigidbody.AddForce(new Vector3(0,yForce,zForce),ForceMode.Force);
 			forceonce = false;
 			// Hidden after 3 seconds. The collider is re-enabled after waitTime.
 			Invoke("disable",3f);
