@@ -306,6 +306,8 @@ public class RaceTests : GameTest
 		Assert.True(image.color.a < alpha);
 		Run("wait 3");
 		Assert.False(image.enabled);
+		Run("press fader fadeinFtn", "wait 3", "press fader fadeoutFtn", "wait 1.5");
+		Assert.True(image.enabled && image.color.a > 0.6f);
 	}
 
 	[Fact]

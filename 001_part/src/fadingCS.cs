@@ -39,6 +39,7 @@ public class fadingCS : MonoBehaviour {
 	public void fadeoutFtn() {
 		fadeOUT = true;
 		fadeIN = false;
+		CancelInvoke ("fadingFalse");
 		// After 4 seconds the fade turns into a fade-in, which hides the image 4 seconds later.
 		Invoke ("fadingSwitch", 4);
 	}
@@ -46,6 +47,7 @@ public class fadingCS : MonoBehaviour {
 	{		
 		fadeIN = true;
 		fadeOUT = false;
+		CancelInvoke ("fadingSwitch");
 		Invoke ("fadingFalse", 4);
 	}
 	public void fadingFalse()
