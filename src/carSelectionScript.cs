@@ -63,7 +63,7 @@ public class carSelectionScript : MonoBehaviour {
 	public GameObject nextBtn;
 	public GameObject playBtn;
 	public GameObject buyBtn;
-	EventSystem currentBtn;
+	EventSystem eventSystem;
 	public GameObject envSelectionPanel;
 	public GameObject loadingBarPanel;
 	public GameObject loadingBarCareerPanel;
@@ -76,12 +76,11 @@ public class carSelectionScript : MonoBehaviour {
 
 	public GameObject bundlePanel;
 
-	string price1;
+	string price;
 	int updatedCash;
 	string selectedObjectName;
 	string levelname;
 	string cashString;
-	string tempCash;
 	bool startCounter;
 
 	bool playWayEnd = false;
@@ -138,7 +137,7 @@ public class carSelectionScript : MonoBehaviour {
 
 		playClicked = false;
 
-		currentBtn = EventSystem.current;
+		eventSystem = EventSystem.current;
 
 		loadingbar = false;
 
@@ -330,7 +329,7 @@ public class carSelectionScript : MonoBehaviour {
 		bundlePanel.SetActive (false);
 	}
 
-	void test(){
+	void returnToCarShop(){
 		gameModePanel.SetActive (false);
 		checkCarPrice ();
 		specs.animation.Play(startCarSpecs.name,PlayMode.StopAll);
@@ -505,10 +504,10 @@ public class carSelectionScript : MonoBehaviour {
 			  playWayEnd = false;
 			  playWayStart = true;
 			  oneWayPanel.animation.Play(wayEndAnimation.name,PlayMode.StopAll);
-			  Invoke ("test",wayEndAnimation.length);
+			  Invoke ("returnToCarShop",wayEndAnimation.length);
 			}
 			else{
-				Invoke ("test",modeEndAnim.length);
+				Invoke ("returnToCarShop",modeEndAnim.length);
 			}
 			carShopPanel.SetActive(true);
 
@@ -556,13 +555,13 @@ public class carSelectionScript : MonoBehaviour {
 		
 	/// <summary>
 	/// Three steps per physics tick make the cash count down visibly faster without changing the
-	/// step sizes in aa.
+	/// step sizes in countCashDown.
 	/// </summary>
 	void FixedUpdate(){
 		if (startCounter) {
-			aa();
-			aa();
-			aa();
+			countCashDown();
+			countCashDown();
+			countCashDown();
 		}
 	}
 
@@ -570,7 +569,7 @@ public class carSelectionScript : MonoBehaviour {
 	/// Moves the stored cash one step toward updatedCash and stops the counter once it has been
 	/// reached.
 	/// </summary>
-	void aa(){
+	void countCashDown(){
 		
 		if (PlayerPrefs.GetInt ("cash") > updatedCash) 
 		{
@@ -580,32 +579,27 @@ public class carSelectionScript : MonoBehaviour {
 			// count lands exactly on updatedCash.
 			if (PlayerPrefs.GetInt ("cash") > updatedCash+5000) 
 			{
-				tempCash = (PlayerPrefs.GetInt ("cash") - 500).ToString ();
-				PlayerPrefs.SetInt ("cash", int.Parse (tempCash));
+				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 500);
 				cashText.text = PlayerPrefs.GetInt ("cash") + string.Empty;
 			} 
 			if (PlayerPrefs.GetInt ("cash") > updatedCash+2500) 
 			{
-				tempCash = (PlayerPrefs.GetInt ("cash") - 100).ToString ();
-				PlayerPrefs.SetInt ("cash", int.Parse (tempCash));
+				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 100);
 				cashText.text = PlayerPrefs.GetInt ("cash") + string.Empty;
 			} 
 			else if (PlayerPrefs.GetInt ("cash") > updatedCash+50) 
 			{
-				tempCash = (PlayerPrefs.GetInt ("cash") - 50).ToString ();
-				PlayerPrefs.SetInt ("cash", int.Parse (tempCash));
+				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 50);
 				cashText.text = PlayerPrefs.GetInt ("cash") + string.Empty;
 			} 
 			else if (PlayerPrefs.GetInt ("cash") > updatedCash+10) 
 			{
-				tempCash = (PlayerPrefs.GetInt ("cash") - 10).ToString ();
-				PlayerPrefs.SetInt ("cash", int.Parse (tempCash));
+				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 10);
 				cashText.text = PlayerPrefs.GetInt ("cash") + string.Empty;
 			} 
 			else 
 			{
-				tempCash = (PlayerPrefs.GetInt ("cash") - 1).ToString ();
-				PlayerPrefs.SetInt ("cash", int.Parse (tempCash));
+				PlayerPrefs.SetInt ("cash", PlayerPrefs.GetInt ("cash") - 1);
 				cashText.text = PlayerPrefs.GetInt ("cash") + string.Empty;
 			}
 		} 
@@ -621,27 +615,25 @@ public class carSelectionScript : MonoBehaviour {
 	/// </summary>
 	public void buyFtn(){
 		
-		price1 = priceText.text.ToString ();
-		price1 = price1.Replace("$",string.Empty);
-		price1 = price1.Replace(",",string.Empty);
-		price1 = price1.Trim ();
+		price = priceText.text;
+		price = price.Replace("$",string.Empty);
+		price = price.Replace(",",string.Empty);
+		price = price.Trim ();
 
-		cashString = cashText.text.ToString ();
+		cashString = cashText.text;
 		cashString = cashString.Replace ("$", string.Empty);
 		cashString = cashString.Replace (",", string.Empty);
 		cashString = cashString.Trim();
 
 
-		if (int.Parse (price1) <= PlayerPrefs.GetInt ("cash")) 
+		if (int.Parse (price) <= PlayerPrefs.GetInt ("cash")) 
 		{
 		
 			// The target balance is taken from the displayed cash. The stored value is then
-			// drained down to it by aa over the next ticks rather than deducted at once.
-			updatedCash = int.Parse (cashString) - int.Parse (price1);
+			// drained down to it by countCashDown over the next ticks rather than deducted at once.
+			updatedCash = int.Parse (cashString) - int.Parse (price);
 
 			startCounter = true;
-
-			tempCash = PlayerPrefs.GetInt ("cash").ToString ();
 
 			// The purchase flag is saved before the cash finishes counting down, so ownership
 			// never depends on the animation completing.
@@ -1093,14 +1085,14 @@ public class carSelectionScript : MonoBehaviour {
 		// images partway into the bgCareer animation.
 		CancelInvoke ("resetCareerImages");
 		Invoke ("resetCareerImages", 0.3f);
-		if(currentBtn.currentSelectedGameObject.name.Equals("level1")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level1")){
 			PlayerPrefs.SetInt("levels",1);
 			playBtn.SetActive (true);
 			lockBtn.SetActive (false);
 			buyBtn.SetActive (false);
 			manageGlowBarCareer(0);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level2")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level2")){
 			PlayerPrefs.SetInt("levels",2);
 			if(PlayerPrefs.GetString("level2Unlocked").Equals("true")){
 				playBtn.SetActive (true);
@@ -1114,7 +1106,7 @@ public class carSelectionScript : MonoBehaviour {
 			}
 			manageGlowBarCareer(1);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level3")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level3")){
 			PlayerPrefs.SetInt("levels",3);
 			if(PlayerPrefs.GetString("level3Unlocked").Equals("true")){
 				playBtn.SetActive (true);
@@ -1128,7 +1120,7 @@ public class carSelectionScript : MonoBehaviour {
 			}
 			manageGlowBarCareer(2);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level4")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level4")){
 			PlayerPrefs.SetInt("levels",4);
 			if(PlayerPrefs.GetString("level4Unlocked").Equals("true")){
 				playBtn.SetActive (true);
@@ -1143,7 +1135,7 @@ public class carSelectionScript : MonoBehaviour {
 
 			manageGlowBarCareer(3);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level5")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level5")){
 			PlayerPrefs.SetInt("levels",5);
 			if(PlayerPrefs.GetString("level5Unlocked").Equals("true")){
 				playBtn.SetActive (true);
@@ -1157,7 +1149,7 @@ public class carSelectionScript : MonoBehaviour {
 			}
 			manageGlowBarCareer(4);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level6")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level6")){
 			PlayerPrefs.SetInt("levels",6);
 			if(PlayerPrefs.GetString("level6Unlocked").Equals("true")){
 				playBtn.SetActive (true);
@@ -1171,7 +1163,7 @@ public class carSelectionScript : MonoBehaviour {
 			}
 			manageGlowBarCareer(5);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level7")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level7")){
 			PlayerPrefs.SetInt("levels",7);
 
 			if(PlayerPrefs.GetString("level7Unlocked").Equals("true")){
@@ -1187,7 +1179,7 @@ public class carSelectionScript : MonoBehaviour {
 
 			manageGlowBarCareer(6);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level8")){
+		if(eventSystem.currentSelectedGameObject.name.Equals("level8")){
 			PlayerPrefs.SetInt("levels",8);
 			if(PlayerPrefs.GetString("level8Unlocked").Equals("true")){
 				playBtn.SetActive (true);
@@ -1290,13 +1282,13 @@ public class carSelectionScript : MonoBehaviour {
 	/// Same rule for the track glow bars. Exactly one stays active, and checkTrackPrice relies on
 	/// that.
 	/// </summary>
-	void manageGlowBarEnv(int levelNO){
+	void manageGlowBarEnv(int trackNO){
 
 		for (int i = 0; i < glowBarEnv.Length; i++) {
 			glowBarEnv [i].SetActive (false);
 		}
 
-		glowBarEnv [levelNO].SetActive (true);
+		glowBarEnv [trackNO].SetActive (true);
 	}
 
 	IEnumerable showLoadingLevels(){

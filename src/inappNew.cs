@@ -5,10 +5,10 @@ using UnityEngine.UI;
 public class inappNew : MonoBehaviour ,IPointerDownHandler,IPointerUpHandler{
 	GameObject inappObject;
 	InAppMenu inappScript;
-	EventSystem currentBtn;
+	EventSystem eventSystem;
 	// Use this for initialization
 	void Start () {
-		currentBtn = EventSystem.current;
+		eventSystem = EventSystem.current;
 		// Needs an object named "InApp" with an InAppMenu, or Start throws.
 		inappObject = GameObject.Find ("InApp");
 		inappScript = inappObject.GetComponent<InAppMenu>();		
@@ -24,7 +24,7 @@ public class inappNew : MonoBehaviour ,IPointerDownHandler,IPointerUpHandler{
 	{
 		// The pressed button's GameObject name goes to InappFtn, so renaming a button changes the
 		// call.
-		print(currentBtn.currentSelectedGameObject.name);
-		inappScript.InappFtn(currentBtn.currentSelectedGameObject.name);
+		print(eventSystem.currentSelectedGameObject.name);
+		inappScript.InappFtn(eventSystem.currentSelectedGameObject.name);
 	}
 }
