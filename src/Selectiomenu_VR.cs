@@ -44,10 +44,10 @@ public class Selectiomenu_VR : MonoBehaviour {
 		
 		// With z = 0 this is the center of the screen on the camera plane. The ray is cast from
 		// there along the camera's forward direction, up to 10 units.
-		Vector3 forward = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width/2,Screen.height/2,0));
+		Vector3 screenCenter = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width/2,Screen.height/2,0));
 		
-		if (Physics.Raycast(forward,transform.forward,out hit,10.0f)) {
-            Debug.DrawLine(forward, hit.point, Color.green);
+		if (Physics.Raycast(screenCenter,transform.forward,out hit,10.0f)) {
+            Debug.DrawLine(screenCenter, hit.point, Color.green);
 			// Turning to another collider cancels the countdown, so each button needs its own 3 seconds.
 			if(hit.collider!=gazed){
 				time=0;

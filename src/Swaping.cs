@@ -35,7 +35,7 @@ public class Swaping : MonoBehaviour
 	/// fingerId of the finger being tracked, or -1 when no finger is tracked; only one finger drives
 	/// a swipe at a time.
 	/// </summary>
-	int swipeIndex = -1;
+	int swipeFingerId = -1;
 	/// <summary>
 	/// Only 0 and 1 show the play button; 2 and 3 show the coming-soon text instead.
 	/// </summary>
@@ -108,9 +108,9 @@ public class Swaping : MonoBehaviour
 			switch(touch.phase)
 			{
 			case TouchPhase.Began:
-				if(swipeIndex == -1)
+				if(swipeFingerId == -1)
 				{
-					swipeIndex = touch.fingerId;
+					swipeFingerId = touch.fingerId;
 					startPos = touch.position;
 				}
 				break;
@@ -119,14 +119,14 @@ public class Swaping : MonoBehaviour
 			case TouchPhase.Canceled:
 				// Stops tracking only when the tracked finger lifts; other fingers ending do not
 				// change it.
-				if(touch.fingerId == swipeIndex)
-					swipeIndex = -1;
+				if(touch.fingerId == swipeFingerId)
+					swipeFingerId = -1;
 				break;
 				
 			case TouchPhase.Moved:
 				
 				// Movement from fingers that are not tracked is ignored.
-				if(touch.fingerId != swipeIndex)
+				if(touch.fingerId != swipeFingerId)
 					break;
 				
 				Vector2 swipeDelta = touch.position - startPos;
@@ -197,7 +197,7 @@ public class Swaping : MonoBehaviour
 							}
 							// Restarting the delayed glow cancels any pending one, so the glow
 							// comes back one second after the latest slide.
-							swipeIndex = -1;
+							swipeFingerId = -1;
 							CancelInvoke("glowActive");
 							Invoke("glowActive",1f);
 							glow.SetActive(false);
@@ -207,7 +207,7 @@ public class Swaping : MonoBehaviour
 						
 						// Clears tracking even at the end of the row, so one drag can never step
 						// two cards.
-						swipeIndex = -1;
+						swipeFingerId = -1;
 						
 					}
 					else if(touch.position.x - startPos.x > minSwipeDist)
@@ -265,7 +265,7 @@ public class Swaping : MonoBehaviour
 								comSoonText.SetActive(true);
 								playBtn.SetActive(false);
 							}
-							swipeIndex = -1;
+							swipeFingerId = -1;
 							CancelInvoke("glowActive");
 							Invoke("glowActive",1f);
 							glow.SetActive(false);
@@ -274,7 +274,7 @@ public class Swaping : MonoBehaviour
 						}
 							
 							
-						swipeIndex = -1;
+						swipeFingerId = -1;
 						
 					}
 				}
