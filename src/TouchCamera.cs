@@ -65,11 +65,11 @@ public class TouchCamera : MonoBehaviour
 				float newTouchDistance = newTouchVector.magnitude;
 				
 				// Moves the old pinch midpoint to the view centre, so the zoom and rotation that
-				// follow turn around that point; line 424 then moves the new midpoint back.
+				// follow turn around that point; the last move below brings the new midpoint back.
 				transform.position = transform.TransformDirection((Vector2)(oldTouchPositions[0] + oldTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y) + transform.position;
 				
 				transform.localRotation *=
-					Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / 0.0174532924F));
+					Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / Mathf.Deg2Rad));
 				// Fingers spreading apart (new distance greater) shrink the size, which zooms in.
 				GetComponent<Camera>().orthographicSize*=oldTouchDistance / newTouchDistance;
 				

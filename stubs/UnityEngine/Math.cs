@@ -79,6 +79,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = 0.0174532924F;
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Asin(float f) => (float)Math.Asin(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
