@@ -3,9 +3,8 @@ using UnityEngine;
 public class healthHandler : MonoBehaviour {
 	public GameObject player;
 	public Camera mycamera;
-	Vector3 tempPos;
-	Vector3 tempPos1;
-	float tempy;
+	Vector3 playerScreenPosition;
+	Vector3 barPosition;
 	// Use this for initialization
 	void Start () {
 	
@@ -20,12 +19,10 @@ public class healthHandler : MonoBehaviour {
 	/// </summary>
 	void LateUpdate()
 	{
-		tempPos = mycamera.WorldToScreenPoint (player.transform.position);
+		playerScreenPosition = mycamera.WorldToScreenPoint (player.transform.position);
 		// Only screen y is used, at one third. x stays 0 before the 170 offset.
-		tempPos1.y = tempPos.y / 3;
+		barPosition.y = playerScreenPosition.y / 3;
 
-		gameObject.transform.localPosition = tempPos1 + new Vector3(170f,0,0);
-		
-		tempy = 0.8f - tempPos.y/1000;
+		gameObject.transform.localPosition = barPosition + new Vector3(170f,0,0);
 	}
 }
